@@ -187,19 +187,18 @@ public class Score : MonoBehaviour {
             }
         }else if (SceneManager.GetActiveScene().name == "L+=")
         {
-            // This branch writes the same "L11Star" key as the "L_-" branch, so completing either
-            // scene overwrites the other's saved rating.
+            // Saved under "L12Star", the key DefaultDB shows for level 12.
             if(myLevelSpecifiDetailsScript.PlayerCounter >= 2)
             {
-                PlayerPrefs.SetString("L11Star", "***");
+                PlayerPrefs.SetString("L12Star", "***");
                 LevelScore = 3;
             }else if (myLevelSpecifiDetailsScript.PlayerCounter == 1)
             {
-                PlayerPrefs.SetString("L11Star", "**");
+                PlayerPrefs.SetString("L12Star", "**");
                 LevelScore = 2;
             }else if (myLevelSpecifiDetailsScript.PlayerCounter <= 0)
             {
-                PlayerPrefs.SetString("L11Star", "*");
+                PlayerPrefs.SetString("L12Star", "*");
                 LevelScore = 1;
             }
         }
