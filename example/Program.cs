@@ -242,12 +242,7 @@ public static class Game
         return button;
     }
 
-    static Camera Cam(string name, float x)
-    {
-        GameObject g = Obj(name, x, tag: "MainCamera");
-        g.transform.position = new Vector3(x, 0f, -10f);
-        return g.AddComponent<Camera>();
-    }
+    static Camera Cam(string name, float x) => Obj(name, x, tag: "MainCamera").AddComponent<Camera>();
 
     static ParticleSystem Effect(string name)
     {

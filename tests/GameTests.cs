@@ -275,7 +275,7 @@ public class ShotTests : GameTest
         Assert.Equal(new Vector2(-3f, 0f), shot.rb.position);
 
         Run("touch ended -6 0", "wait 0.2");
-        Assert.Equal(("UsedPlayer", true, false), (shot.tag, shot.mytrailrenderer.enabled, shot.GetComponent<SpringJoint2D>().enabled));
+        Assert.Equal(("UsedPlayer", true, false), (shot.gameObject.tag, shot.mytrailrenderer.enabled, shot.GetComponent<SpringJoint2D>().enabled));
         Assert.True(shot.rb.velocity.magnitude > 20f);
 
         Run("wait 3");

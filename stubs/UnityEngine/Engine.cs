@@ -12,7 +12,7 @@ namespace UnityEngine
     public static class Engine
     {
         internal static readonly List<GameObject> objects = new List<GameObject>();
-        internal static readonly List<Object> doomed = new List<Object>();
+        internal static readonly List<GameObject> doomed = new List<GameObject>();
         static readonly List<(MonoBehaviour owner, IEnumerator routine, double wake, int frame)> routines =
             new List<(MonoBehaviour, IEnumerator, double, int)>();
         static int frameCount;
@@ -27,7 +27,6 @@ namespace UnityEngine
             SceneManager.Reset();
             routines.Clear();
             doomed.Clear();
-            Physics2D.touching.Clear();
             Time.timeScale = 1f;
             Input.touch = null;
             Application.quitRequested = false;
@@ -75,16 +74,7 @@ namespace UnityEngine
         /// </summary>
         static void Settle()
         {
-            foreach (Object o in doomed.ToArray())
-            {
-                if (o is GameObject g)
-                    DestroyNow(g);
-                else if (o is Component c)
-                {
-                    c.destroyed = true;
-                    c.gameObject.components.Remove(c);
-                }
-            }
+            doomed.ForEach(DestroyNow);
             doomed.Clear();
             SceneManager.LoadPending();
             foreach (MonoBehaviour b in Behaviours().Where(b => !b.awoken && b.gameObject.activeInHierarchy))
@@ -92,7 +82,7 @@ namespace UnityEngine
                 b.awoken = true;
                 Send(b, "Awake");
             }
-            foreach (MonoBehaviour b in Behaviours().Where(b => !b.started && b.isActiveAndEnabled && !IsDoomed(b.gameObject)))
+            foreach (MonoBehaviour b in Behaviours().Where(b => !b.started && b.isActiveAndEnabled && !doomed.Contains(b.gameObject)))
             {
                 b.started = true;
                 Send(b, "Start");
@@ -135,8 +125,6 @@ namespace UnityEngine
             foreach (GameObject child in objects.Where(o => ReferenceEquals(o.transform.parent, g.transform)).ToArray())
                 DestroyNow(child);
         }
-
-        static bool IsDoomed(GameObject g) => doomed.Contains(g) || g.transform.parent != null && IsDoomed(g.transform.parent.gameObject);
 
         internal static IEnumerable<T> Live<T>() => objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>();
 

@@ -24,7 +24,7 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => o != null;
 
         /// <summary>Takes effect at the end of the frame.</summary>
-        public static void Destroy(Object obj) => Engine.doomed.Add(obj);
+        public static void Destroy(GameObject obj) => Engine.doomed.Add(obj);
 
         public static void DontDestroyOnLoad(Object target) => ((target as Component)?.gameObject ?? (GameObject)target).kept = true;
 
@@ -88,10 +88,8 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public Component GetComponent(string type) => gameObject.GetComponent(type);
         public bool CompareTag(string tag) => gameObject.CompareTag(tag);
     }

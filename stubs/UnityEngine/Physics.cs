@@ -54,7 +54,7 @@ namespace UnityEngine
     public static class Physics2D
     {
         public static Vector2 gravity = new Vector2(0f, -9.81f);
-        internal static readonly HashSet<(CircleCollider2D, CircleCollider2D)> touching = new HashSet<(CircleCollider2D, CircleCollider2D)>();
+        static readonly HashSet<(CircleCollider2D, CircleCollider2D)> touching = new HashSet<(CircleCollider2D, CircleCollider2D)>();
 
         public static Collider2D[] OverlapCircleAll(Vector2 point, float radius) =>
             Engine.Live<CircleCollider2D>().Where(c => Vector3.Distance(c.transform.position, point) < radius + c.radius).ToArray();
