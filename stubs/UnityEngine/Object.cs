@@ -26,18 +26,18 @@ namespace UnityEngine
         /// <summary>Takes effect at the end of the frame.</summary>
         public static void Destroy(GameObject obj) => Engine.doomed.Add(obj);
 
-        public static void DontDestroyOnLoad(Object target) => ((target as Component)?.gameObject ?? (GameObject)target).kept = true;
+        public static void DontDestroyOnLoad(GameObject target) => target.kept = true;
 
         /// <summary>An active copy of the original's GameObject, with new components of the same types.</summary>
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Component
         {
-            GameObject source = (original as Component)?.gameObject ?? original as GameObject;
+            GameObject source = original.gameObject;
             var copy = new GameObject(source.name + "(Clone)") { tag = source.tag };
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             foreach (Component c in source.components)
                 copy.AddComponent(c.GetType());
-            return original is Component ? copy.GetComponent(original.GetType()) as T : copy as T;
+            return (T)copy.GetComponent(original.GetType());
         }
 
         public static T FindObjectOfType<T>() where T : Object => Engine.Live<T>().FirstOrDefault();
