@@ -11,6 +11,9 @@ public class Killenemy : MonoBehaviour
     /// </summary>
     float health = 5.5f;
 
+    // Set by Die, because Destroy is deferred and more hits can arrive in the same step.
+    bool isDead = false;
+
 
     LevelSpecifiDetails myLevelSpecifiDetailsScript;
     InGameUi myInGameUiScript;
@@ -32,7 +35,7 @@ public class Killenemy : MonoBehaviour
     void OnCollisionEnter2D(Collision2D ColInfo)
     {
         // Only a relative impact speed above 5.5 kills. Exactly 5.5 leaves the enemy alive.
-        if (ColInfo.relativeVelocity.magnitude > health)
+        if (ColInfo.relativeVelocity.magnitude > health && !isDead)
         {
             Die();
         }
@@ -42,6 +45,7 @@ public class Killenemy : MonoBehaviour
 
     void Die()
     {
+        isDead = true;
         Instantiate(EnemyDeathEffect, transform.position, Quaternion.identity);
 
 

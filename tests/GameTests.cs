@@ -27,6 +27,17 @@ public abstract class GameTest
     /// <summary>Drags the character from the hook to (x, y) and lets go.</summary>
     protected static void Shot(float x, float y) => Run("touch began 0 0", $"touch moved {x} {y}", $"touch ended {x} {y}");
 
+    /// <summary>A small free body at the given point, moving up (positive) or down.</summary>
+    protected static void Stone(Vector3 at, float speed)
+    {
+        var stone = new GameObject("Stone");
+        stone.transform.position = at;
+        stone.AddComponent<CircleCollider2D>().radius = 0.1f;
+        Rigidbody2D body = stone.AddComponent<Rigidbody2D>();
+        body.gravityScale = 0f;
+        body.velocity = new Vector2(0f, speed);
+    }
+
     protected static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
 
     protected static string Output(Action action)
@@ -157,18 +168,13 @@ public class LevelTests : GameTest
     {
         PlayerPrefs.SetInt("levelReached", 12);
         Load("L(");
-        foreach (var (enemy, speed) in new[] { ("Enemy1", 5.5f), ("Enemy2", 5.51f) })
-        {
-            var stone = new GameObject("Stone");
-            stone.transform.position = GameObject.Find(enemy).transform.position + new Vector3(0f, 1f, 0f);
-            stone.AddComponent<CircleCollider2D>().radius = 0.1f;
-            Rigidbody2D body = stone.AddComponent<Rigidbody2D>();
-            body.gravityScale = 0f;
-            body.velocity = new Vector2(0f, -speed);
-        }
+        // Enemy3 is struck from above and below in the same step: it dies once.
+        foreach (var (enemy, above, speed) in new[] { ("Enemy1", 1f, -5.5f), ("Enemy2", 1f, -5.51f), ("Enemy3", 1f, -6f), ("Enemy3", -1f, 6f) })
+            Stone(GameObject.Find(enemy).transform.position + new Vector3(0f, above, 0f), speed);
         Run("wait 0.2");
         Assert.NotNull(GameObject.Find("Enemy1"));
         Assert.Null(GameObject.Find("Enemy2"));
+        Assert.Equal(1, Find<LevelSpecifiDetails>().EnemyCounter);
 
         Shot(-3f, 0f);
         Run("wait 1");
