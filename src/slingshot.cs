@@ -27,6 +27,7 @@ public class slingshot : MonoBehaviour {
     public TrailRenderer mytrailrenderer;
     public GameObject NextPalyer_Image;
     private LevelSpecifiDetails myLevelSpecifiDetailsScript;
+    private bool isKilled = false;
 	// Use this for initialization
 	void Start () {
         myLevelSpecifiDetailsScript = FindObjectOfType<LevelSpecifiDetails>();
@@ -125,11 +126,16 @@ public class slingshot : MonoBehaviour {
     }
     /// <summary>
     /// Activates the next character only the first time, then destroys this one and lowers the
-    /// count that Score reads. The decrement still runs in this frame, because Destroy is deferred
-    /// to the end of it.
+    /// count that Score reads. Destroy is deferred to the end of the frame, so a second call before
+    /// then (a collision and the slow-down check in one frame) does nothing.
     /// </summary>
     public void killplayer()
     {
+        if (isKilled)
+        {
+            return;
+        }
+        isKilled = true;
         Instantiate(PlayerDeathEffect, transform.position, Quaternion.identity);
         if (!nextplayer.activeSelf)
         {
@@ -171,8 +177,8 @@ public class slingshot : MonoBehaviour {
         }
         if (gameObject.name.Contains("FortuneEmojiPlayer"))
         {
-            // Throws if the collided object has no parent.
-            if (ColInfo.transform.parent.name == "BuildingBlock" || ColInfo.transform.parent.name.Contains("set"))
+            // Only a part of a building block or set counts; an object without a parent is ignored.
+            if (ColInfo.transform.parent != null && (ColInfo.transform.parent.name == "BuildingBlock" || ColInfo.transform.parent.name.Contains("set")))
             {
                 FindObjectOfType<AudioManager>().play("Magic");
                 Destroy(ColInfo.gameObject);

@@ -314,7 +314,19 @@ public class ShotTests : GameTest
 
         Load("L#");
         float playerSpeed = LaunchSpeed();
-        Run("click Skip", "click Skip", "click Skip", "click Skip");
+        Run("click Skip");
+        // Two stones hit the WaterPlayer in the same step: it is removed once.
+        Stone(new Vector3(0f, 1f, 0f), -60f);
+        Stone(new Vector3(0f, -1f, 0f), 60f);
+        Run("wait 0.2");
+        Assert.Equal(("BombPlayer", 3), (GameObject.FindWithTag("Player").name, Find<LevelSpecifiDetails>().PlayerCounter));
+
+        Run("click Skip");
+        Assert.DoesNotContain("Exception", Output(() =>
+        {
+            Shot(-1f, 0f);
+            Run("wait 4");
+        }));
         Assert.True(LaunchSpeed() < playerSpeed / 2f);
     }
 
