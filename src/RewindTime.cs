@@ -31,6 +31,7 @@ public class RewindTime : MonoBehaviour
    
 
     public bool isRewinding = false;
+    bool rewindStarted = false;
     float RecorTime = 10f;
     public UnityEngine.UI.Button myRewindBtn;
 
@@ -46,9 +47,10 @@ public class RewindTime : MonoBehaviour
     void Update()
     {
 
-        // StartRewind is called on every frame while the flag stays set.
-        if (BtnActive)
+        // StartRewind is called once for each press, on the first frame that sees the flag.
+        if (BtnActive && !rewindStarted)
         {
+            rewindStarted = true;
             StartRewind();
         }
     }
@@ -143,6 +145,7 @@ public class RewindTime : MonoBehaviour
 
         StopRewind();
         BtnActive = false;
+        rewindStarted = false;
 
     }
 

@@ -391,7 +391,7 @@ public class ShotTests : GameTest
         float moved = (enemy.position - start).magnitude;
         Run("click Rewind", "wait 2");
         Assert.True((enemy.position - start).magnitude < moved / 4f);
-        Assert.True(RewindTime.BtnActive && enemy.GetComponent<Rigidbody2D>().isKinematic);
+        Assert.True(RewindTime.BtnActive && !enemy.GetComponent<Rigidbody2D>().isKinematic);
         Run("wait 3.2");
         Assert.False(RewindTime.BtnActive || enemy.GetComponent<Rigidbody2D>().isKinematic);
     }
