@@ -55,7 +55,10 @@ public class Camfoll : MonoBehaviour
             {
 
                 Temp = GameObject.FindWithTag("Player");
-                player = Temp.transform;
+                if (Temp != null)
+                {
+                    player = Temp.transform;
+                }
 
 
             }
