@@ -19,7 +19,7 @@ public class SkipButton : MonoBehaviour {
             PlayerToKill = GameObject.FindGameObjectWithTag("UsedPlayer");
         }
         // Throws if neither tag is found at start, because PlayerToKill would be null.
-        mySlingshotScript = PlayerToKill.gameObject.GetComponent(typeof(slingshot)) as slingshot;
+        mySlingshotScript = PlayerToKill.GetComponent<slingshot>();
     }
 
     void Update()
@@ -32,7 +32,7 @@ public class SkipButton : MonoBehaviour {
             {
                 PlayerToKill = GameObject.FindGameObjectWithTag("UsedPlayer");
             }
-            mySlingshotScript = PlayerToKill.gameObject.GetComponent(typeof(slingshot)) as slingshot;
+            mySlingshotScript = PlayerToKill.GetComponent<slingshot>();
 
         }
     }
@@ -42,7 +42,7 @@ public class SkipButton : MonoBehaviour {
         // The bomb explodes before the character is removed, so skipping still applies its effect.
         if (PlayerToKill.name.Contains("BombPlayer"))
         {
-            myBombExplosion = PlayerToKill.gameObject.GetComponent(typeof(BombExplosion)) as BombExplosion;
+            myBombExplosion = PlayerToKill.GetComponent<BombExplosion>();
             myBombExplosion.Expload();
         }
         mySlingshotScript.killplayer();

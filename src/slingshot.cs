@@ -149,7 +149,7 @@ public class slingshot : MonoBehaviour {
     {
         yield return new WaitForSeconds(releaseTime);
 
-        (GetComponent("SpringJoint2D") as Behaviour).enabled = false;
+        GetComponent<SpringJoint2D>().enabled = false;
         mytrailrenderer.enabled = true;
         gameObject.tag = "UsedPlayer";
     }
