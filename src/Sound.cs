@@ -9,9 +9,9 @@ public class Sound
 {
     public string name;
     public AudioClip clip;
-    [RangeAttribute(0f,1f)]
+    [Range(0f,1f)]
     public float volumn;
-    [RangeAttribute(0.1f, 3f)]
+    [Range(0.1f, 3f)]
     public float pitch;
     public bool loop;
     [HideInInspector]
