@@ -14,7 +14,7 @@ public class Camfoll : MonoBehaviour
 
     Vector3 offset;
 
-    GameObject Temp;
+    GameObject playerObject;
 
     slingshot mySlingshotScript;
 
@@ -32,8 +32,8 @@ public class Camfoll : MonoBehaviour
         if (player == null || mySlingshotScript.dontfoll == true)
         {
 
-            Temp = GameObject.FindWithTag("Player");
-            player = Temp.transform;
+            playerObject = GameObject.FindWithTag("Player");
+            player = playerObject.transform;
 
         }
 
@@ -54,10 +54,10 @@ public class Camfoll : MonoBehaviour
             if (player == null)
             {
 
-                Temp = GameObject.FindWithTag("Player");
-                if (Temp != null)
+                playerObject = GameObject.FindWithTag("Player");
+                if (playerObject != null)
                 {
-                    player = Temp.transform;
+                    player = playerObject.transform;
                 }
 
 
